@@ -74,8 +74,8 @@ public class DescribeEnemyBehaviour : MonoBehaviour {
                 terroristController.damageHit(headDamage);
             else if (partName.Equals("Body"))
                 terroristController.damageHit(bodyDamage);
-            else if (partName.Equals("Body"))
-                terroristController.damageHit(bodyDamage);
+            else if (partName.Equals("Hand"))
+                terroristController.damageHit(handDamage);
             else if (partName.Equals("Legs"))
                 terroristController.damageHit(legDamage);
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GUIAnimator;
 
 /// <summary>
 /// Tracks kill counts and declares the win once every wave is done and the field is empty.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Drives the in-battle controls and read-outs and pauses time around the tap-to-play, pause and

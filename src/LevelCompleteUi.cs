@@ -43,6 +43,7 @@ public class LevelCompleteUi : BaseUi
     }
     void OnEnable()
     {
+        level_no = GameManager.level_no;
         GameEnded(true);
     }
     public void GameEnded(bool status)

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Where and how one enemy enters a level.
+/// </summary>
+[System.Serializable]
+public class EnemyMeta
+{
+    public int Type;
+    public GameObject prefab;
+    public Transform enemyTransform;
+    public SWS.PathManager path;
+    public float speed;
+
+    public void CopyCOnstructor(EnemyMeta other)
+    {
+        Type = other.Type;
+        prefab = other.prefab;
+        enemyTransform = other.enemyTransform;
+        path = other.path;
+        speed = other.speed;
+    }
+}

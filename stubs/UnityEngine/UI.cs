@@ -1,0 +1,50 @@
+// Stand-in for Unity's UI components: they hold what a player would see, for the start to print.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text = "";
+    }
+
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = new Color(1, 1, 1, 1);
+        public float fillAmount = 1;
+    }
+
+    public class Slider : Behaviour
+    {
+        public float value;
+    }
+
+    public class Button : Behaviour
+    {
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public class ButtonClickedEvent
+        {
+            readonly List<Action> listeners = new List<Action>();
+
+            public void AddListener(Action call) => listeners.Add(call);
+
+            public void RemoveAllListeners() => listeners.Clear();
+
+            public void Invoke()
+            {
+                foreach (Action call in listeners.ToArray()) call();
+            }
+        }
+    }
+}
