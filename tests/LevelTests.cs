@@ -20,12 +20,12 @@ public class LevelTests
         Assert.Equal("3", Text("MissionNo"));
         Assert.Empty(GameObject.FindGameObjectsWithTag("smallEnemy"));
 
-        Do("click TapToPlay", "key F");
+        Do("click TapToPlay", "wait 0.2", "key F");
         Assert.False(Shown("TapToPlayPanel"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(Drawn("crosshair"));
         Assert.Equal(0, Count("Bullet(Clone)"));
-        Do("wait 0.3", "key F");
+        Do("wait 0.1", "key F");
         Assert.Equal(1, Count("Bullet(Clone)"));
 
         Do("wait 1");
@@ -109,6 +109,8 @@ public class LevelTests
         Assert.Equal("100", Text("Health"));
         Assert.Equal("0", Text("MediCount"));
         Assert.Contains("plays store_product", Log);
+        Do("send Player make_damage 10");
+        Assert.Equal("90", Text("Health"));
         Do("click Medi");
         Assert.True(Shown("StorePopUp"));
         Assert.Equal(0, Time.timeScale);

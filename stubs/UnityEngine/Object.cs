@@ -120,8 +120,6 @@ namespace UnityEngine
 
         public Transform transform => go.transform;
 
-        public string tag { get => go.tag; set => go.tag = value; }
-
         public override string name { get => go.name; set => go.name = value; }
 
         public bool CompareTag(string tag) => go.tag == tag;
