@@ -82,7 +82,7 @@ namespace UnityEngine
             }
             touching = now;
             last.Clear();
-            foreach (BoxCollider box in Boxes()) last[box] = box.Center;
+            foreach (BoxCollider box in boxes) last[box] = box.Center;
         }
 
         static bool HasBody(Transform t) => t != null && (t.gameObject.GetComponent<Rigidbody>() != null || HasBody(t.parent));
