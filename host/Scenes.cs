@@ -72,7 +72,6 @@ static class Scenes
         var mesh = new Mesh { name = "box" };
         mesh.vertices = Enumerable.Range(0, 8).Select(i => V((i & 1) - 0.5f, (i >> 1 & 1) - 0.5f, (i >> 2) - 0.5f)).ToArray();
         mesh.triangles = new[] { 0, 2, 1, 1, 2, 3, 4, 5, 6, 5, 7, 6, 0, 1, 4, 1, 5, 4, 2, 6, 3, 3, 6, 7, 0, 4, 2, 2, 4, 6, 1, 3, 5, 3, 7, 5 };
-        mesh.uv = mesh.vertices.Select(v => new Vector2(v.x + 0.5f, v.y + 0.5f)).ToArray();
         return mesh;
     }
 

@@ -12,7 +12,6 @@ public class player_damage_controller : MonoBehaviour
     float overall_damage;
     float armour_points;
     float armour_full;
-    bool is_dead;
     bool is_firing;
 
     void Update()
@@ -40,9 +39,8 @@ public class player_damage_controller : MonoBehaviour
         uiController.health_changes((int)overall_damage);
         uiController.ShowHitEffect();
 
-        if (overall_damage >= 100 && !is_dead)
+        if (overall_damage >= 100)
         {
-            is_dead = true;
             gameManager.player_dead();
         }
     }

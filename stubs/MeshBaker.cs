@@ -80,16 +80,13 @@ public class MB2_MeshBaker : MonoBehaviour
         Mesh mesh = filter.mesh ?? (filter.mesh = new Mesh { name = name + " combined" });
         var allVertices = new List<Vector3>();
         var allTriangles = new List<int>();
-        var allUvs = new List<Vector2>();
         foreach (GameObject go in objs)
         {
             Mesh source = go.GetComponent<MeshFilter>().mesh;
             foreach (int t in source.triangles) allTriangles.Add(allVertices.Count + t);
-            allUvs.AddRange(source.uv);
             allVertices.AddRange(worldVertices[go]);
         }
         if (vertices) mesh.vertices = allVertices.ToArray();
         if (triangles) mesh.triangles = allTriangles.ToArray();
-        if (uvs) mesh.uv = allUvs.ToArray();
     }
 }

@@ -3,13 +3,10 @@ using UnityEngine;
 
 public class MouseLook : MonoBehaviour
 {
-    public float sensitivityX = 1;
-    public float sensitivityY = 1;
-
     void Update()
     {
         float x = Input.GetAxis("Mouse X"), y = Input.GetAxis("Mouse Y");
         if (x != 0 || y != 0)
-            transform.localEulerAngles = transform.localEulerAngles + new Vector3(-y * sensitivityY, x * sensitivityX, 0);
+            transform.localEulerAngles = transform.localEulerAngles + new Vector3(-y, x, 0);
     }
 }

@@ -15,10 +15,10 @@ public class WeaponLauncher : MonoBehaviour
     }
 }
 
+// A field can't share its class's name, so Damage's Damage value stands here.
 public class DamageBase : MonoBehaviour
 {
     public int Damage = 10;
-    public GameObject Owner;
 }
 
 /// <summary>
@@ -28,6 +28,7 @@ public class DamageBase : MonoBehaviour
 /// </summary>
 public class Damage : DamageBase
 {
+    public GameObject Owner;
     public float Speed;
     public float LifeTime = 3;
 

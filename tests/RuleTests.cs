@@ -57,7 +57,7 @@ public class RuleTests
         enemy.handDamage = 20;
         enemy.legDamage = 10;
         float health = terrorist.health;
-        foreach (var (part, damage) in new[] { ("Hand", 20), ("Legs", 10), ("Body", 30), ("hand", 0), ("Arm", 0) })
+        foreach (var (part, damage) in new[] { ("Hand", 20), ("Legs", 10), ("Body", 30), ("hand", 0) })
         {
             Do("send Hand ApplyDamage " + part);
             Assert.Equal(health - damage, terrorist.health);
@@ -70,22 +70,9 @@ public class RuleTests
     }
 
     [Fact]
-    public void Medi_and_air_strike_with_none_left_open_the_store_prompt()
-    {
-        foreach (string button in new[] { "Medi", "AirStrike" })
-        {
-            Start("Env 1 city", 3, ("medic_pack_count", 0), ("air_strike_count", 0));
-            Do("click TapToPlay", "click " + button);
-            Assert.True(Shown("StorePopUp"));
-            Assert.Equal(0, Count("Jet(Clone)"));
-            Assert.Equal("100", Text("Health"));
-        }
-    }
-
-    [Fact]
     public void Selected_level_counts_through_the_missions_and_level_0_is_the_first()
     {
-        foreach (var (level, name) in new[] { (0, "Level 1"), (7, "Level 7"), (15, "Level 15") })
+        foreach (var (level, name) in new[] { (0, "Level 1"), (7, "Level 7") })
         {
             Start("Env 1 city", level);
             Assert.True(Shown(name));

@@ -141,7 +141,7 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
-                if (awake && go.activeInHierarchy) Engine.Message(this, value ? "OnEnable" : "OnDisable");
+                if (value && awake && go.activeInHierarchy) Engine.Message(this, "OnEnable");
             }
         }
     }
@@ -163,7 +163,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal Func<bool> ready;
         internal bool done;
     }
