@@ -316,7 +316,7 @@ static class Scenes
             u.hitEffect = hitEffect;
             u.tapToPlayPanel = tapToPlay;
             u.missionNoText = missionNo;
-            u.sliderSensitivity = Add<Slider>(Obj("Sensitivity", canvas), s => s.value = 0.5f);
+            u.sliderSensitivity = Add<Slider>(Obj("Sensitivity", canvas), s => { s.value = 0.5f; s.onValueChanged.AddListener(v => u.OnSliderValueChange()); });
             u.jet = jet;
             u.mgBtn = mg;
             u.rlBtn = rl;

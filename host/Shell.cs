@@ -47,6 +47,7 @@ public static class Shell
                 case "wait": Engine.Run(float.Parse(arg)); break;
                 case "click": Click(arg); break;
                 case "send": Send(arg.Split(' ')); break;
+                case "slide": Slide(arg.Split(' ')); break;
                 case "key": Input.Press(Enum.Parse<KeyCode>(arg)); Frame(); break;
                 case "mouse": Input.MoveMouse(float.Parse(arg.Split(' ')[0]), float.Parse(arg.Split(' ')[1])); Frame(); break;
                 case "gui": Engine.ClickGui(arg); Frame(); break;
@@ -81,6 +82,14 @@ public static class Shell
         if (go == null) return;
         if (go.GetComponent<Button>() is Button b) b.onClick.Invoke();
         else Console.WriteLine(name + " is not a button");
+    }
+
+    static void Slide(string[] words)
+    {
+        GameObject go = Find(words[0]);
+        if (go == null) return;
+        if (go.GetComponent<Slider>() is Slider s) s.value = float.Parse(words[1]);
+        else Console.WriteLine(words[0] + " is not a slider");
     }
 
     /// <summary>

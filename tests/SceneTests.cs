@@ -102,8 +102,7 @@ public class SceneTests
     public void Sensitivity_slider_is_saved_and_the_generic_popup_opens_and_closes()
     {
         Start("Env 1 city", 3);
-        Get<Slider>("Sensitivity").value = 0.8f;
-        Do("send GamePlayUi OnSliderValueChange");
+        Do("slide Sensitivity 0.8");
         Assert.Equal(0.8f, PlayerPrefs.GetFloat("sensitivityValue"));
         Do("send GamePlayUi EnableGenericPopUp Bonus Claimed");
         Assert.Equal("Bonus", Text("GenericTitle"));

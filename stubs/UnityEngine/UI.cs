@@ -26,7 +26,33 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        float current;
+
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        /// <summary>Setting a different value tells the listeners, as dragging the slider does.</summary>
+        public float value
+        {
+            get => current;
+            set
+            {
+                if (current == value) return;
+                current = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public class SliderEvent
+        {
+            readonly List<Action<float>> listeners = new List<Action<float>>();
+
+            public void AddListener(Action<float> call) => listeners.Add(call);
+
+            public void Invoke(float value)
+            {
+                foreach (Action<float> call in listeners.ToArray()) call(value);
+            }
+        }
     }
 
     public class Button : Behaviour
