@@ -192,9 +192,9 @@ static class Scenes
         GameObject paraStart = Obj("para_trooper_start", null, default, "para_trooper_start");
         Add<class_of_trans>(paraStart, c => c.trasn = Points(paraStart.transform, V(-4, 30, 30), V(0, 30, 34), V(4, 30, 30)));
         GameObject humveeStart = Obj("humvee_spawn_pos", null, default, "humvee_spawn_pos");
-        Add<class_of_trans>(humveeStart, c => c.trasn = Points(humveeStart.transform, V(-15, 0, 45), V(15, 0, 45)));
+        Add<class_of_trans>(humveeStart, c => c.trasn = Points(humveeStart.transform, V(-15, 0, 22), V(15, 0, 22)));
         GameObject heliStart = Obj("heli_spawn_pos", null, default, "heli_spawn_pos");
-        Add<class_of_trans>(heliStart, c => c.trasn = Points(heliStart.transform, V(-10, 12, 50), V(10, 12, 50)));
+        Add<class_of_trans>(heliStart, c => c.trasn = Points(heliStart.transform, V(-10, 12, 24), V(10, 12, 24)));
         Add<enemy_spawner>(Obj("EnemySpawner"), s =>
         {
             s.number_of_waves = Enumerable.Repeat(2, 16).ToArray();

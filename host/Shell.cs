@@ -119,7 +119,7 @@ public static class Shell
         return word;
     }
 
-    /// <summary>The screen as text: the UI, the GUI calls of the last frame and the tagged objects.</summary>
+    /// <summary>The screen as text: the UI, the GUI calls of the last frame, the tagged objects and the enemy fire.</summary>
     static void Show()
     {
         Console.WriteLine($"scene {Engine.SceneName}, time {Time.time:0.00}, time scale {Time.timeScale}");
@@ -133,7 +133,7 @@ public static class Shell
             if (go.GetComponent<CanvasGroup>() is CanvasGroup g) Console.WriteLine($"  canvas group {go.name}: alpha {g.alpha}");
         }
         foreach (string call in Engine.Gui) Console.WriteLine("  gui " + call);
-        foreach (GameObject go in active.Where(o => o.tag != "Untagged"))
+        foreach (GameObject go in active.Where(o => o.tag != "Untagged" || o.GetComponent<enemy_bullet_mover>() != null))
         {
             string extra = go.GetComponent<Light>() is Light l ? (l.enabled ? ", light on" : ", light off") : "";
             if (go.GetComponent<ParticleEmitter>() is ParticleEmitter p) extra += ", emitted " + p.emitted;

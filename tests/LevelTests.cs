@@ -228,12 +228,20 @@ public class LevelTests
         Do("wait 0.5");
         int firstWave = GameObject.FindGameObjectsWithTag("enemy_soldier").Length;
         Assert.InRange(firstWave, 6, 7);
-        Assert.Equal(new Vector3(-15, 0, 45), Find("Humvee(Clone)").transform.position);
-        Assert.Equal(new Vector3(-10, 12, 50), Find("Heli(Clone)").transform.position);
+        GameObject[] vehicles = { Find("Humvee(Clone)"), Find("Heli(Clone)") };
+        Assert.Equal(new Vector3(-15, 0, 22), vehicles[0].transform.position);
+        Assert.Equal(new Vector3(-10, 12, 24), vehicles[1].transform.position);
         Assert.False(GameManager.waves_completed);
 
-        Do("click TapToPlay", "wait 3");
-        Assert.True(Count("EnemyBullet(Clone)") > 0);
+        Do("click TapToPlay");
+        bool[] fired = new bool[2];
+        for (int frame = 0; frame < 200; frame++)
+        {
+            Engine.Frame();
+            for (int i = 0; i < 2; i++)
+                fired[i] |= Engine.Objects.Any(o => o.name.StartsWith("Enemy") && Vector3.Distance(o.transform.position, vehicles[i].transform.position + Vector3.up * 2) < 1);
+        }
+        Assert.Equal(new[] { true, true }, fired);
         Do("click AirStrike", "wait 7");
         Assert.InRange(GameObject.FindGameObjectsWithTag("enemy_soldier").Length, 6, 7);
         Assert.True(Count("Paratrooper(Clone)") > 0);
