@@ -11,6 +11,9 @@ public class LevelTests
 {
     static GameObject PathHumvee() => Engine.Objects.FirstOrDefault(o => o.name == "Humvee(Clone)" && o.GetComponent<SWS.splineMove>().pathContainer != null);
 
+    // An enemy bullet or rocket stands within a unit of the turret in the frame it is fired.
+    static bool FiredFrom(Vector3 turret) => Engine.Objects.Any(o => o.name.StartsWith("Enemy") && Vector3.Distance(o.transform.position, turret) < 1);
+
     [Fact]
     public void Tap_to_play_starts_time_the_crosshair_the_first_soldiers_and_the_vehicles()
     {
@@ -239,7 +242,7 @@ public class LevelTests
         {
             Engine.Frame();
             for (int i = 0; i < 2; i++)
-                fired[i] |= Engine.Objects.Any(o => o.name.StartsWith("Enemy") && Vector3.Distance(o.transform.position, vehicles[i].transform.position + Vector3.up * 2) < 1);
+                fired[i] |= FiredFrom(vehicles[i].transform.position + Vector3.up * 2);
         }
         Assert.Equal(new[] { true, true }, fired);
         Do("click AirStrike", "wait 7");
@@ -258,7 +261,7 @@ public class LevelTests
         for (int frame = 0; frame < 150; frame++)
         {
             Engine.Frame();
-            fired |= Engine.Objects.Any(o => o.name.StartsWith("Enemy") && Vector3.Distance(o.transform.position, new Vector3(-4, 2, 38)) < 1);
+            fired |= FiredFrom(new Vector3(-4, 2, 38));
             // It stays 3 to 6 seconds.
             if (frame == 100) Assert.Equal(new Vector3(-4, 0, 38), humvee.transform.position);
         }
