@@ -60,8 +60,8 @@ public class InGameGUI : MonoBehaviour
 		// StartMineGame.
 		can_fire = false;
 		red_cross_hair = false;
-		// On a 1920x1080 screen the rect starts at (945, 525) and is 50x50.
-		crosshairR = new Rect((Screen.width / 2) - 15, (Screen.height / 2) - 15, 50, 50);
+		// On a 1920x1080 screen the rect starts at (935, 515) and is 50x50.
+		crosshairR = new Rect((Screen.width / 2) - 25, (Screen.height / 2) - 25, 50, 50);
 	}
 
 	void OnGUI()

@@ -521,9 +521,7 @@ public class LevelOrganiser : MonoBehaviour {
                     enemiesPulling = Singleton<GameController>.Instance.enemiesPulling;
                 }
 
-                // The index comes from GetAvaiableHumvee, while the opening helicopters use
-                // GetAvaiableHeliIndex.
-                r = enemiesPulling.GetAvaiableHumvee();
+                r = enemiesPulling.GetAvaiableHeliIndex();
 
                 EnemyMeta tempEnemyMeta = HeliParams.wavesMeta[r];
 

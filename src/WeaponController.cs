@@ -64,7 +64,7 @@ public class WeaponController : MonoBehaviour
 				return;
 		}
 
-		if (CurrentWeapon == 1)
+		if (CurrentWeapon == 1 && gui_script != null)
 		{
 			RaycastHit hit;
 			Ray ray = Camera.main.ScreenPointToRay(raycasting_screen_vector);
@@ -107,6 +107,7 @@ public class WeaponController : MonoBehaviour
 				CurrentWeapon = 0;
             }
 			weapon_models[CurrentWeapon].SetActive(true);
+			weapon_models[2].SetActive(CurrentWeapon == 1);
 
 			//change sprite of changer button
 			uiController.ChangeBtnSprite(CurrentWeapon);

@@ -139,7 +139,7 @@ public class enemy_spawner : MonoBehaviour {
 
 				// From level 12 on, each spawn has a 1-in-5 chance (randd 1-5 equals 3) of being a
 				// paratrooper.
-				if (level_no >= 12 && para_trooper_prefab != null) {
+				if (level_no >= 12 && para_trooper_prefab != null && para_trooper_start_pos != null) {
 					int randd = Random.Range (1, 6);
 					if(randd == 3) {
 						call_para_trooper = true;

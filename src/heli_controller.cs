@@ -55,8 +55,7 @@ public class heli_controller : MonoBehaviour {
             if (Singleton<GameController>.Instance.gameSceneController)
             {
                 Singleton<GameController>.Instance.gameSceneController.IncrementEnemiesCountWithType(2);
-                // The heli frees its slot through the same humvee call, using its own index.
-                Singleton<GameController>.Instance.enemiesPulling.MakeHumveeSlotFree(index);
+                Singleton<GameController>.Instance.enemiesPulling.MakeHeliSlotFree(index);
             }
 
             Destroy(this.gameObject);
@@ -80,7 +79,7 @@ public class heli_controller : MonoBehaviour {
             if (Singleton<GameController>.Instance.gameSceneController) 
             {
                 Singleton<GameController>.Instance.gameSceneController.IncrementEnemiesCountWithType(2);
-                Singleton<GameController>.Instance.enemiesPulling.MakeHumveeSlotFree(index);
+                Singleton<GameController>.Instance.enemiesPulling.MakeHeliSlotFree(index);
             }
 			if (air_strike_explosion != null) {
 				Instantiate (air_strike_explosion, transform.position, Quaternion.identity);

@@ -51,8 +51,7 @@ public class humvee_controller : MonoBehaviour {
 
 
 	/// <summary>
-	/// The enemy count and the slot are updated only when a wreck prefab is set; without one the
-	/// humvee just vanishes.
+	/// The enemy count and the slot are updated whether or not a wreck prefab is set.
 	/// </summary>
 	public void explode()
 	{
@@ -60,18 +59,18 @@ public class humvee_controller : MonoBehaviour {
 		if (!is_destroyed) {
 			is_destroyed = true;
 
+            if (Singleton<GameController>.Instance.gameSceneController)
+            {
+                Singleton<GameController>.Instance.gameSceneController.IncrementEnemiesCountWithType(1);
+                Singleton<GameController>.Instance.enemiesPulling.MakeHumveeSlotFree(index);
+            }
+
 			if (destroyed_car != null) {
 
 				GameObject ho = (GameObject)Instantiate (destroyed_car, transform.position, Quaternion.identity);
 				// The wreck copies the car's facing.
 				ho.transform.localEulerAngles = transform.localEulerAngles;
 
-
-                if (Singleton<GameController>.Instance.gameSceneController)
-                {
-                    Singleton<GameController>.Instance.gameSceneController.IncrementEnemiesCountWithType(1);
-                    Singleton<GameController>.Instance.enemiesPulling.MakeHumveeSlotFree(index);
-                }
 
                 Destroy(this.gameObject);
 

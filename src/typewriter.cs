@@ -17,7 +17,8 @@ public class typewriter : MonoBehaviour
 
 				// The text set in the editor becomes the story. One character then appears every
 				// 0.1 s, so 30 characters take about 3 s.
-				story = txt.text;
+				if (story == null)
+						story = txt.text;
 
 				txt.text = "";
 				StartCoroutine ("PlayText");

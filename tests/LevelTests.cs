@@ -83,6 +83,11 @@ public class LevelTests
         Assert.True(Drawn("red_crosshair"));
         Do("mouse 90 0");
         Assert.True(Drawn("crosshair"));
+
+        // With no in-game GUI the gun still fires.
+        StartWithout("InGameGUI", "Env 1 city", 3);
+        Do("key F");
+        Assert.Equal(1, Count("Bullet(Clone)"));
     }
 
     [Fact]
@@ -249,6 +254,12 @@ public class LevelTests
         Assert.InRange(GameObject.FindGameObjectsWithTag("enemy_soldier").Length, 6, 7);
         Assert.True(Count("Paratrooper(Clone)") > 0);
         Assert.True(GameManager.waves_completed);
+
+        // With no paratrooper start points, every one of the wave comes on foot.
+        StartWithout("para_trooper_start", "Env 1 city", 12);
+        Do("wait 0.5");
+        Assert.InRange(GameObject.FindGameObjectsWithTag("enemy_soldier").Length, 6, 7);
+        Assert.DoesNotContain("Error", Log);
     }
 
     [Fact]
@@ -273,6 +284,12 @@ public class LevelTests
         Assert.Equal(1, Count("Blast(Clone)"));
         Assert.Equal("6/7", Text("RemainingEnemies"));
         Assert.NotNull(PathHumvee());
+
+        // A heli shot down frees its heli slot and leaves the new humvee's slot taken.
+        EnemiesPullingHandling pool = Get<EnemiesPullingHandling>("EnemiesPulling");
+        Do("send Heli(Clone) damage 150");
+        Assert.Equal(new[] { 0 }, pool.freeHeliSlots);
+        Assert.Equal(new[] { 1 }, pool.freeHumveeSlots);
     }
 
     [Fact]

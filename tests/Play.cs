@@ -25,6 +25,17 @@ static class Play
         Assert.True(Shell.Load(scene, level));
     }
 
+    /// <summary>A fresh start of the scene with the object NAME taken out before the first frame.</summary>
+    public static void StartWithout(string name, string scene, int level)
+    {
+        Console.SetOut(log = new StringWriter());
+        Engine.Reset();
+        Singleton<GameController>.Instance.SelectedLevel = level;
+        Engine.Load(Engine.SceneIndex(scene));
+        Find(name).SetActive(false);
+        Engine.Frame();
+    }
+
     public static void Do(params string[] commands)
     {
         foreach (string command in commands) Shell.Do(command);

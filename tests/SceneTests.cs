@@ -25,6 +25,9 @@ public class SceneTests
         Assert.Equal("MainMenu", Engine.SceneName);
         Assert.Equal("", Text("LoadingPercentage"));
         Assert.DoesNotContain("OnLoadingGameplay", Log);
+        Do("send Loading LoadScene 2", "wait 0.14");
+        Assert.Equal("Gameplay", Engine.SceneName);
+        Assert.Contains("AdsManager: OnLoadingGameplay", Log);
     }
 
     [Fact]

@@ -35,9 +35,7 @@ namespace Zalrotro
         /// <param name="SceneIndex"> Scene to be loaded.  int is the index of build setting of the game.</param>
         public void LoadScene(int SceneIndex)
         {
-            // GetSceneAt indexes the scenes that are currently loaded, not the build list, so the
-            // name checked may differ from the scene that LoadSceneAsync loads.
-            if (SceneManager.GetSceneAt(SceneIndex).name == "Gameplay")
+            if (System.IO.Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(SceneIndex)) == "Gameplay")
             {
                 ShowAds = true;
             }

@@ -1,13 +1,8 @@
-// Stand-in for Unity's SceneManager: loads from the build list; one scene is loaded at a time.
-using System;
+// Stand-in for Unity's SceneManager and SceneUtility: loads from the build list; one scene is loaded
+// at a time.
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         /// <summary>The progress climbs over a few frames, then the scene loads at the end of a frame.</summary>
@@ -19,12 +14,11 @@ namespace UnityEngine.SceneManagement
             int index = Engine.SceneIndex(sceneName);
             return index < 0 ? null : LoadSceneAsync(index);
         }
+    }
 
-        /// <summary>The index counts the loaded scenes, not the build list.</summary>
-        public static Scene GetSceneAt(int index)
-        {
-            if (index != 0) throw new ArgumentException("Index out of range");
-            return new Scene { name = Engine.SceneName };
-        }
+    public static class SceneUtility
+    {
+        /// <summary>The build list's scenes stand at "Assets/NAME.unity".</summary>
+        public static string GetScenePathByBuildIndex(int buildIndex) => "Assets/" + Engine.scenes[buildIndex].name + ".unity";
     }
 }
