@@ -276,7 +276,7 @@ public class GamePlayUiController : MonoBehaviour
                 playerPos = Camera.main.transform.position;
             }
 
-            GameObject go =  Instantiate(jet, new Vector3(playerPos.x - 10, playerPos.y - 2, playerPos.z), Quaternion.identity) as GameObject;
+            GameObject go =  Instantiate(jet, new Vector3(playerPos.x - 10, playerPos.y - 2, playerPos.z), Quaternion.identity);
 
             go.transform.LookAt(playerPos);
         

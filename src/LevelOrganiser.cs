@@ -218,7 +218,7 @@ public class LevelOrganiser : MonoBehaviour {
 
                 Transform point = tempmeta[r].enemyTransform;
 
-                GameObject tank = Instantiate(tempmeta[r].prefab) as GameObject;
+                GameObject tank = Instantiate(tempmeta[r].prefab);
                 tank.transform.position = point.position;
                 tank.transform.eulerAngles = point.eulerAngles;
 
@@ -260,7 +260,7 @@ public class LevelOrganiser : MonoBehaviour {
 
                 Transform point = tempmeta[r].enemyTransform;
 
-                GameObject heli = Instantiate(tempmeta[r].prefab) as GameObject;
+                GameObject heli = Instantiate(tempmeta[r].prefab);
 
                 heli.transform.position = point.position;
                 heli.transform.eulerAngles = point.eulerAngles;
@@ -453,7 +453,7 @@ public class LevelOrganiser : MonoBehaviour {
 
                 Transform point = tempEnemyMeta.enemyTransform;
 
-                GameObject enemy = Instantiate(tempEnemyMeta.prefab) as GameObject;
+                GameObject enemy = Instantiate(tempEnemyMeta.prefab);
                 enemy.transform.position = point.position;
                 enemy.transform.eulerAngles = point.eulerAngles;
 
@@ -528,7 +528,7 @@ public class LevelOrganiser : MonoBehaviour {
                 print("heli is : " + HeliParams.wavesMeta[r]);
 
                 Transform point = tempEnemyMeta.enemyTransform;
-                GameObject enemy = Instantiate(tempEnemyMeta.prefab) as GameObject;
+                GameObject enemy = Instantiate(tempEnemyMeta.prefab);
                 enemy.transform.position = point.position;
                 enemy.transform.eulerAngles = point.eulerAngles;
     

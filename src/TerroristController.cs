@@ -61,7 +61,7 @@ public class TerroristController : MonoBehaviour
     {
         nextFireTime = Time.time + fireInterval;
         Vector3 target = GameObject.FindGameObjectWithTag("Player").transform.position;
-        GameObject bullet = (GameObject)Instantiate(bulletPrefab, transform.position, Quaternion.identity);
+        GameObject bullet = Instantiate(bulletPrefab, transform.position, Quaternion.identity);
         bullet.GetComponent<enemy_bullet_mover>().target = target;
     }
 

@@ -43,7 +43,7 @@ public class WeaponController : MonoBehaviour
 		}
 		play_anim = false;
 
-		if ((bool)GameObject.FindGameObjectWithTag("ingamegui"))
+		if (GameObject.FindGameObjectWithTag("ingamegui"))
 			gui_script = GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>();
 
 		delay_in_start = true;

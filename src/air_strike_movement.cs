@@ -11,7 +11,7 @@ public class air_strike_movement : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		if((bool)GameObject.FindGameObjectWithTag("Player"))
+		if(GameObject.FindGameObjectWithTag("Player"))
 		{
 			player_trans = GameObject.FindGameObjectWithTag("Player").transform;
 			// Both points lie on the local forward axis through the player. For an unrotated

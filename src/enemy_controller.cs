@@ -119,7 +119,7 @@ public class enemy_controller : MonoBehaviour {
 			//fire
 			if (current_animation == this.animations [5]) {
 
-				GameObject bullet = (GameObject)Instantiate (bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
+				GameObject bullet = Instantiate (bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
 				enemy_bullet_mover bullet_script = bullet.GetComponent<enemy_bullet_mover> ();
 				// Normal shots are offset by 5-9 on x and 0-3 on y, so they land beside the
 				// player; with integer Random.Range the upper bounds are excluded.

@@ -148,11 +148,11 @@ public class enemy_spawner : MonoBehaviour {
 
 				GameObject obj;
 				if (!call_para_trooper) {
-					obj = (GameObject)Instantiate (enemy_soldier_prefab, start_positions_script.array_enemy_pos [start_rand].position, Quaternion.identity);
+					obj = Instantiate (enemy_soldier_prefab, start_positions_script.array_enemy_pos [start_rand].position, Quaternion.identity);
 				} else {
 					// Paratroopers reuse the soldier start index, so their start list must be at
 					// least as long as array_enemy_pos.
-					obj = (GameObject)Instantiate (para_trooper_prefab, para_trooper_start_pos.trasn [start_rand].position, para_trooper_start_pos.trasn [start_rand].rotation);
+					obj = Instantiate (para_trooper_prefab, para_trooper_start_pos.trasn [start_rand].position, para_trooper_start_pos.trasn [start_rand].rotation);
 				}
 				// The spawn index also serves as the destination slot, so a wave fans out over
 				// consecutive slots.
@@ -206,7 +206,7 @@ public class enemy_spawner : MonoBehaviour {
 
 			// Start points are handed out in round-robin order from a random first index, wrapping
 			// to 0.
-			GameObject ho = (GameObject)Instantiate (humvee_prefab, start_pos_script.trasn [humvee_rand_pos].position, Quaternion.identity);
+			GameObject ho = Instantiate (humvee_prefab, start_pos_script.trasn [humvee_rand_pos].position, Quaternion.identity);
 
 			ho.SendMessage ("set_spawn_id", humvee_rand_pos);
 
@@ -221,7 +221,7 @@ public class enemy_spawner : MonoBehaviour {
 	{
 		if (heli_prefab != null) {
 
-			GameObject ho = (GameObject)Instantiate (heli_prefab, heli_start_pos.trasn [ran_heli_start_pos].position, Quaternion.identity);
+			GameObject ho = Instantiate (heli_prefab, heli_start_pos.trasn [ran_heli_start_pos].position, Quaternion.identity);
 
 			ho.SendMessage ("my_spawn_id", ran_heli_start_pos);
 

@@ -95,7 +95,7 @@ public class enemy_weapon_controller : MonoBehaviour {
 				next_fire_time = Time.time;
 
 				//fire the bullet
-				GameObject bullet = (GameObject)Instantiate (bullet_prefab, bullet_pos.position, Quaternion.identity);
+				GameObject bullet = Instantiate (bullet_prefab, bullet_pos.position, Quaternion.identity);
 				enemy_bullet_mover bullet_script = bullet.GetComponent<enemy_bullet_mover> ();
 				bullet_script.target = new Vector3 (player_pos.x + Random.Range (0, xMaxValue), player_pos.y + Random.Range (0, yMaxValue), player_pos.z);
 			}
@@ -106,7 +106,7 @@ public class enemy_weapon_controller : MonoBehaviour {
 				next_fire_time = Time.time;
 
 				//fire the bullet
-				GameObject bullet = (GameObject)Instantiate (bullet_prefab, bullet_pos.position, Quaternion.identity);
+				GameObject bullet = Instantiate (bullet_prefab, bullet_pos.position, Quaternion.identity);
 				enemy_bullet_mover bullet_script = bullet.GetComponent<enemy_bullet_mover> ();
 				bullet_script.target = new Vector3 (player_pos.x + Random.Range (0, xMaxValue), player_pos.y + Random.Range (0, yMaxValue), player_pos.z);
 
@@ -121,7 +121,7 @@ public class enemy_weapon_controller : MonoBehaviour {
 
 
 				//fire the rocket
-				GameObject bullet = (GameObject)Instantiate (rocket_prefab, bullet_pos.position, Quaternion.identity);
+				GameObject bullet = Instantiate (rocket_prefab, bullet_pos.position, Quaternion.identity);
 				enemy_bullet_mover bullet_script = bullet.GetComponent<enemy_bullet_mover> ();
 				bullet_script.target = new Vector3 (player_pos.x + Random.Range (0, xMaxValue), player_pos.y + Random.Range (0, yMaxValue), player_pos.z);
 

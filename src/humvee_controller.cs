@@ -67,7 +67,7 @@ public class humvee_controller : MonoBehaviour {
 
 			if (destroyed_car != null) {
 
-				GameObject ho = (GameObject)Instantiate (destroyed_car, transform.position, Quaternion.identity);
+				GameObject ho = Instantiate (destroyed_car, transform.position, Quaternion.identity);
 				// The wreck copies the car's facing.
 				ho.transform.localEulerAngles = transform.localEulerAngles;
 
@@ -103,7 +103,7 @@ public class humvee_controller : MonoBehaviour {
 
             if (destroyed_car != null)
             {
-                GameObject ho = (GameObject)Instantiate(destroyed_car, transform.position, Quaternion.identity);
+                GameObject ho = Instantiate(destroyed_car, transform.position, Quaternion.identity);
                 ho.transform.localEulerAngles = transform.localEulerAngles;
                 
 

@@ -66,7 +66,7 @@ public class store_item_controller : MonoBehaviour {
       }
       // The jet spawns 10 units along negative x and 2 units below the aim point, then turns to
       // face it.
-      GameObject _jet = Instantiate(jet, new Vector3(vec.x - 10f, vec.y - 2f, vec.z), Quaternion.identity) as GameObject;
+      GameObject _jet = Instantiate(jet, new Vector3(vec.x - 10f, vec.y - 2f, vec.z), Quaternion.identity);
       _jet.transform.LookAt(vec);
       consume_air_strike();
     }

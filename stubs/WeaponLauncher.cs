@@ -10,7 +10,7 @@ public class WeaponLauncher : MonoBehaviour
     public void Shoot()
     {
         if (Missile == null) return;
-        GameObject missile = (GameObject)Instantiate(Missile, transform.position, transform.rotation);
+        GameObject missile = Instantiate(Missile, transform.position, transform.rotation);
         missile.GetComponent<Damage>().Owner = transform.root.gameObject;
     }
 }

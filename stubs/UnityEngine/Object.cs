@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Copy(original);
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Copy(original, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Copy(original, position, rotation);
 
         public static void Destroy(Object obj, float t = 0) => Engine.Destroy(obj, t);
 
