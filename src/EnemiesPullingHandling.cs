@@ -25,8 +25,6 @@ public class EnemiesPullingHandling : MonoBehaviour {
         // after this Start has run.
         Singleton<GameController>.Instance.enemiesPulling = this;
 
-        totalEnemies = new GameObject[Singleton<GameController>.Instance.gameSceneController.currentLevelMeta.levelEnemies.Length];
-        
         // This shares the level's own array instead of copying it, so deactivating entries below
         // also deactivates the level's enemies.
         totalEnemies = Singleton<GameController>.Instance.gameSceneController.currentLevelMeta.levelEnemies;

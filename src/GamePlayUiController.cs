@@ -132,7 +132,7 @@ public class GamePlayUiController : MonoBehaviour
                     // Alpha is reset to 1 before hiding so the next ShowHitEffect starts fully
                     // visible.
                     hitEffect.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-                    hitEffect.gameObject.transform.gameObject.SetActive(false);
+                    hitEffect.gameObject.SetActive(false);
                 }
             
             

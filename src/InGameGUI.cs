@@ -158,7 +158,6 @@ public class InGameGUI : MonoBehaviour
 	{
 		should_show_crosshair = false;
 		mouseLooking.enabled = false;
-		should_show_crosshair = false;
 	}
 
 	/// <summary>

@@ -184,7 +184,6 @@ public class LevelOrganiser : MonoBehaviour {
                 {
                     enemyBehaviour.AlertEnemy();
                 }
-                int val = tempmeta[r].Type;
                 tempmeta.RemoveAt(r);
 
                 yield return new WaitForSeconds(0.15f);

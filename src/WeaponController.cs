@@ -131,7 +131,7 @@ public class WeaponController : MonoBehaviour
         CurrentWeapon = index;
         if (CurrentWeapon < WeaponLists.Length && WeaponLists[index] != null)
         {
-	        WeaponLists[index].gameObject.GetComponent<WeaponLauncher>().Shoot();
+	        WeaponLists[index].GetComponent<WeaponLauncher>().Shoot();
         }
     }
 
@@ -139,7 +139,7 @@ public class WeaponController : MonoBehaviour
     {
 	    if (CurrentWeapon < WeaponLists.Length && WeaponLists[CurrentWeapon] != null)
 	    {
-		    WeaponLists[CurrentWeapon].gameObject.GetComponent<WeaponLauncher>().Shoot();
+		    WeaponLists[CurrentWeapon].GetComponent<WeaponLauncher>().Shoot();
 	    }
     }
 
@@ -154,13 +154,13 @@ public class WeaponController : MonoBehaviour
 		    if(isShoot)
 		    {
 			    // that is for shooting, so player shoots with weapon 1 
-				    WeaponLists[1].gameObject.GetComponent<WeaponLauncher>().Shoot();
+				    WeaponLists[1].GetComponent<WeaponLauncher>().Shoot();
 			    
 		    }
 		    else
 		    {
 			    // that is just for passing the animation to the gun 
-			    WeaponLists[2].gameObject.GetComponent<WeaponLauncher>().Shoot();
+			    WeaponLists[2].GetComponent<WeaponLauncher>().Shoot();
 
 			    
 		    }
