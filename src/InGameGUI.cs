@@ -44,7 +44,7 @@ public class InGameGUI : MonoBehaviour
 	public MouseLook mouseLooking;
 	void Awake()
 	{
-		Mode = 0;
+		Mode = GameMode.Normal;
 		player_health = 100;
 		should_show_crosshair = false;
 
@@ -133,7 +133,7 @@ public class InGameGUI : MonoBehaviour
     public void StartMineGame()
     {
         StartCoroutine(permit_to_fire());
-        Mode = 0;
+        Mode = GameMode.Normal;
     }
 
 	public void show_ads()

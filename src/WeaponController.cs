@@ -58,9 +58,9 @@ public class WeaponController : MonoBehaviour
 	{
         if (gui_script != null)
 		{
-			// Aiming, firing and switching all wait until the GUI is in mode 0 and has allowed
+			// Aiming, firing and switching all wait until the GUI is in normal mode and has allowed
 			// firing.
-			if (gui_script.Mode != 0 || !gui_script.can_fire)
+			if (gui_script.Mode != GameMode.Normal || !gui_script.can_fire)
 				return;
 		}
 
