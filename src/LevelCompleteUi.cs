@@ -82,9 +82,9 @@ public class LevelCompleteUi : BaseUi
 				// reward switched on.
 				PlayerPrefs.SetInt("shield_1", 0);
 				PlayerPrefs.SetInt("armour_selected", 0);
-				int rocket_count = PlayerPrefs.GetInt("air_strike_count");
-				rocket_count++;
-				PlayerPrefs.SetInt("air_strike_count", rocket_count);
+				int air_strike_count = PlayerPrefs.GetInt("air_strike_count");
+				air_strike_count++;
+				PlayerPrefs.SetInt("air_strike_count", air_strike_count);
 			}
 			else if (coin_flag == 3 && level_no == 8)
 			{

@@ -75,10 +75,8 @@ public class LevelOrganiser : MonoBehaviour {
 		// Vehicle counts are taken off the total so totalhumanEnemies holds only foot soldiers;
 		// with totalEnemies 20 and vehicle counts of 3, 2 and 1 it becomes 14.
 		int tankCount = tankParams  != null? tankParams .enemiesCount:0;
-        // The value read from HeliParams is stored as humveeCount, and the one read from
-        // HumveeParams as heliCount; the sum is the same, so the subtraction below is unaffected.
-        int humveeCount = HeliParams != null ? HeliParams.enemiesCount:0;
-        int heliCount = HumveeParams != null ? HumveeParams.enemiesCount:0;
+        int heliCount = HeliParams != null ? HeliParams.enemiesCount:0;
+        int humveeCount = HumveeParams != null ? HumveeParams.enemiesCount:0;
         totalhumanEnemies = totalEnemies - tankCount - humveeCount -heliCount;
 
         // One flag per wave slot, all false, meaning no wave vehicle is on that slot yet.

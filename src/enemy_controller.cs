@@ -152,9 +152,9 @@ public class enemy_controller : MonoBehaviour {
 
 					if (enemies.Length > 0) {
 						
-						foreach (GameObject pp in enemies) {
-							if (pp != null && pp != this.gameObject) {
-								pp.SendMessage ("explode", transform.position);
+						foreach (GameObject soldier in enemies) {
+							if (soldier != null && soldier != this.gameObject) {
+								soldier.SendMessage ("explode", transform.position);
 							}
 						}
 					}

@@ -111,11 +111,11 @@ public class heli_controller : MonoBehaviour {
             // The turret fires only while the path is paused, for 3-6 seconds.
             splineMove.Pause(pauseTime);
             enemyController.start_firing();
-            Invoke("StartHumveeAgain", pauseTime);
+            Invoke("StartHeliAgain", pauseTime);
         }
 	}
 
-    private void StartHumveeAgain()
+    private void StartHeliAgain()
     {
         if (splineMove)
         {
