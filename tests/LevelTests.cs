@@ -5,7 +5,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The jobs of a level ("Env 1 city"), one test each, driven as a player does.
+/// What a level ("Env 1 city") does, one test each, driven as a player does.
 /// </summary>
 public class LevelTests
 {

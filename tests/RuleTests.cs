@@ -4,7 +4,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The rules the jobs rest on, where they can go wrong.
+/// The rules the game rests on, where they can go wrong.
 /// </summary>
 public class RuleTests
 {

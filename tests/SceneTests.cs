@@ -5,7 +5,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The jobs of the menu, the demo and the Mesh Baker scenes, and the level's settings and popups.
+/// What the menu, the demo and the Mesh Baker scenes do, and the level's settings and popups.
 /// </summary>
 public class SceneTests
 {
