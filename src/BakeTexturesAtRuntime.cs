@@ -15,7 +15,7 @@ public class BakeTexturesAtRuntime : MonoBehaviour
         GUILayout.Label("Time to bake textures: " + elapsedTime);
         if (GUILayout.Button("Combine textures & build combined mesh"))
         {
-            MB2_MeshBaker mom = target.GetComponent<MB2_MeshBaker>();
+            MB2_MeshBaker meshbaker = target.GetComponent<MB2_MeshBaker>();
             MB2_TextureBaker tbaker = target.GetComponent<MB2_TextureBaker>();
             // A fresh results asset and material are made on each click, so earlier atlases are
             // not reused.
@@ -27,11 +27,11 @@ public class BakeTexturesAtRuntime : MonoBehaviour
             elapsedTime = Time.realtimeSinceStartup - t;
             // The mesh is cleared before the new objects are added, so each click rebuilds the
             // combined mesh from scratch.
-            mom.ClearMesh();
-            mom.textureBakeResults = tbaker.textureBakeResults;
+            meshbaker.ClearMesh();
+            meshbaker.textureBakeResults = tbaker.textureBakeResults;
 
-            mom.AddDeleteGameObjects(tbaker.GetObjectsToCombine().ToArray(), null, true,false);
-            mom.Apply();
+            meshbaker.AddDeleteGameObjects(tbaker.GetObjectsToCombine().ToArray(), null, true,false);
+            meshbaker.Apply();
         }
     }
 }
