@@ -6,7 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public class EnemyMeta
 {
-    public int Type;
     public GameObject prefab;
     public Transform enemyTransform;
     public SWS.PathManager path;
@@ -14,7 +13,6 @@ public class EnemyMeta
 
     public void CopyCOnstructor(EnemyMeta other)
     {
-        Type = other.Type;
         prefab = other.prefab;
         enemyTransform = other.enemyTransform;
         path = other.path;
